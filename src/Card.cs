@@ -1,0 +1,40 @@
+using System;
+
+namespace CardConverter
+{
+    /// <summary>
+    /// Built from one comma-split CSV line: field 0 is the colour, the rest is the text, rejoined
+    /// with commas until it ends in ".", "?" or "!", an empty field ends it with ".", or fields run
+    /// out.
+    /// </summary>
+    class Card{
+        public string CardColor;
+        public string CardText;
+
+        public Card(string csvLine)
+        {
+            string[] splitData = csvLine.Split(',');
+            CardColor = Convert.ToString(splitData[0]);
+            // Quotes become backslash-quote so the text can go into a JSON string as is.
+            CardText = Convert.ToString(splitData[1].Replace("&apos;","'").Replace("&quot;","\\\""));
+            int line = 2;
+
+            while(!CardText.EndsWith(".") && !CardText.EndsWith("?") && !CardText.EndsWith("!"))
+            {
+                if(splitData.Length == line){break;}
+
+                if(splitData[line] == "")
+                {
+                    CardText += ".";
+                    break;
+                }
+
+                else
+                {
+                    CardText += "," + splitData[line].Replace("&apos;", "'").Replace("&quot;", "\\\"");
+                    line++;
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace CardConverter
+{
+    class Program
+    {
+        static void Main(string[] args)
+        {
+            CardInit CardInitializer = new CardInit();
+        }
+    }
+}
