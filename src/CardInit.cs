@@ -39,10 +39,12 @@ namespace CardConverter
 
             // Uses the last CSV that GetFiles listed, so with several CSV files only one is
             // converted.
-            FileNameAndPathJSON = path + "\\" + filename + ".json";
-            fileNameAndPathCSV = path + "\\" + filename + ".csv";
+            FileNameAndPathJSON = Path.Combine(path, filename + ".json");
+            fileNameAndPathCSV = Path.Combine(path, filename + ".csv");
 
             ReadCards();
+
+            AskQuestions();
 
             CreateFile();
 
