@@ -15,8 +15,9 @@ namespace CardConverter
         {
             string[] splitData = csvLine.Split(',');
             CardColor = Convert.ToString(splitData[0]);
-            // Quotes become backslash-quote so the text can go into a JSON string as is.
-            CardText = Convert.ToString(splitData[1].Replace("&apos;","'").Replace("&quot;","\\\""));
+            // Backslashes and quotes, raw or &quot;, are escaped so the text can go into a JSON
+            // string as is.
+            CardText = Convert.ToString(splitData[1].Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("&apos;","'").Replace("&quot;","\\\""));
             int line = 2;
 
             while(!CardText.EndsWith(".") && !CardText.EndsWith("?") && !CardText.EndsWith("!"))
@@ -31,7 +32,7 @@ namespace CardConverter
 
                 else
                 {
-                    CardText += "," + splitData[line].Replace("&apos;", "'").Replace("&quot;", "\\\"");
+                    CardText += "," + splitData[line].Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("&apos;", "'").Replace("&quot;", "\\\"");
                     line++;
                 }
             }

@@ -144,8 +144,9 @@ namespace CardConverter
 
         private void ReadCards()
         {
-            // Skip(1) drops the header row; a line without a comma makes Card throw on index 1.
-            m_Cards = File.ReadAllLines(fileNameAndPathCSV).Skip(1).Select(v => new Card(v)).ToList();
+            // Skip(1) drops the header row and blank lines are passed over; a line without a comma
+            // makes Card throw on index 1.
+            m_Cards = File.ReadAllLines(fileNameAndPathCSV).Skip(1).Where(v => !string.IsNullOrWhiteSpace(v)).Select(v => new Card(v)).ToList();
             Console.WriteLine("Total Cards: " + m_Cards.Count().ToString());
             foreach(Card card in m_Cards)
             {
