@@ -1,5 +1,3 @@
-using System;
-
 namespace CardConverter
 {
     /// <summary>
@@ -14,10 +12,10 @@ namespace CardConverter
         public Card(string csvLine)
         {
             string[] splitData = csvLine.Split(',');
-            CardColor = Convert.ToString(splitData[0]);
+            CardColor = splitData[0];
             // Backslashes and quotes, raw or &quot;, are escaped so the text can go into a JSON
             // string as is.
-            CardText = Convert.ToString(splitData[1].Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("&apos;","'").Replace("&quot;","\\\""));
+            CardText = splitData[1].Replace("\\", "\\\\").Replace("\"", "\\\"").Replace("&apos;","'").Replace("&quot;","\\\"");
             int line = 2;
 
             while(!CardText.EndsWith(".") && !CardText.EndsWith("?") && !CardText.EndsWith("!"))
