@@ -4,7 +4,7 @@ namespace CardConverter
     {
         static void Main(string[] args)
         {
-            CardInit CardInitializer = new CardInit();
+            new CardInit();
         }
     }
 }
