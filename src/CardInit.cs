@@ -110,8 +110,7 @@ namespace CardConverter
 
             for (int i = 0; i < m_WhiteCards.Count(); i++)
             {
-                string cardtext = m_WhiteCards[i].CardText;
-                string cardtextline = "    \"" + cardtext + "\"";
+                string cardtextline = "    \"" + m_WhiteCards[i].CardText + "\"";
                 // JSON forbids a trailing comma, so the last card gets none.
                 if(i != m_WhiteCards.Count() - 1){cardtextline += ",";}
                 m_StreamWriter.WriteLine(cardtextline);
@@ -122,8 +121,7 @@ namespace CardConverter
 
             for (int i = 0; i < m_BlackCards.Count(); i++)
             {
-                string cardtext = m_BlackCards[i].CardText;
-                string cardtextline = "    \"" + cardtext + "\"";
+                string cardtextline = "    \"" + m_BlackCards[i].CardText + "\"";
                 if(i != m_BlackCards.Count() - 1){cardtextline += ",";}
                 m_StreamWriter.WriteLine(cardtextline);
             }
